@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// This component has no members, so it contributes only its presence on the GameObject.
+/// </summary>
+public class EndSliceController : MonoBehaviour {
+}
