@@ -25,6 +25,7 @@ public class AdmobManager : MonoBehaviour
     void Start()
     {
         RequestBanner();
+        RequestRewardBasedVideo();
     }
     
     // Returns an ad request with custom ad targeting.

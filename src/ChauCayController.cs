@@ -40,8 +40,29 @@ public class ChauCayController : MonoBehaviour {
 
     }
 
-    
-    
+    /// <summary>
+    /// A Reflect or Refract object in the pot lights it, until the pot is FINISHED.
+    /// </summary>
+    void OnTriggerEnter2D(Collider2D other)
+    {
+        if (State != ChauCayState.FINISHED && IsLight(other))
+        {
+            LoadLifeParticle();
+        }
+    }
+
+    void OnTriggerExit2D(Collider2D other)
+    {
+        if (State != ChauCayState.FINISHED && IsLight(other))
+        {
+            LoadNormalParticle();
+        }
+    }
+
+    bool IsLight(Collider2D other)
+    {
+        return other.gameObject.layer == LayerMask.NameToLayer("Reflect") || other.gameObject.layer == LayerMask.NameToLayer("Refract");
+    }
 
     /// <summary>
     /// FINISHED turns off every effect except the win effect.

@@ -1,0 +1,4 @@
+public enum ChauCayState
+{
+    NORMAL, LIGHT_WHITE, LIGHT_RED, FINISHED
+}

@@ -1,0 +1,4 @@
+public enum GAME_SCREEN
+{
+    IntroScreen, StartScreen, OptionScreen, ChonManChoiScreen, GroupLvlScreen, MainScreen, KetQuaScreen
+}

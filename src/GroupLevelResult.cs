@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+public class GroupLevelResult
+{
+    public List<LevelResult> ListLevelResults { get; set; }
+}

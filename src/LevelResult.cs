@@ -1,0 +1,4 @@
+public class LevelResult
+{
+    public int StarCount { get; set; }
+}

@@ -1,0 +1,4 @@
+public enum MESH_TYPE
+{
+    Normal, Pentacle
+}

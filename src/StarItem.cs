@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class StarItem : MonoBehaviour
+{
+  public void Show()
+  {
+    gameObject.SetActive(true);
+  }
+}
