@@ -280,7 +280,7 @@ public class GameTests
     Assert.Equal(1, Game.ListMaxLevels[0]);
     Assert.Equal(3, Game.ListGroupLevelResults[0].ListLevelResults[0].StarCount);
 
-    Run("click btnRetry", "click TutorialPopup(Clone)", "wait 61");
+    Assert.Contains("Sounds/LOSE_SOUND", Run("click btnRetry", "click TutorialPopup(Clone)", "wait 61"));
     Assert.Equal(GAME_SCREEN.KetQuaScreen, Screen);
     Assert.False(Active("Star1"));
     Assert.Equal(3, Game.ListGroupLevelResults[0].ListLevelResults[0].StarCount);
