@@ -63,9 +63,9 @@ public class GameTests
     Run("wait 0.1");
   }
 
-  static string Win(string light = "Reflect")
+  static string Win()
   {
-    return Run("enter " + light + " ChauCay", "wait 3.5");
+    return Run("enter Reflect ChauCay", "wait 3.5");
   }
 
   [Fact]
