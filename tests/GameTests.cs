@@ -189,18 +189,13 @@ public class GameTests
     Run("wait 3");
     string output = Run(Enumerable.Repeat(new[] { "click btnMenu", "click btnRetryNew" }, 20).SelectMany(c => c).ToArray());
     Assert.Equal("100%", Text("lblPercent"));
-    Assert.Single(FindAll("ChauCay"));
+    Assert.Null(Program.Find("ChauCay", 1));
     Assert.Contains("Social.ReportProgress achievement_resilience 1", output);
     Assert.DoesNotContain("achievement_resilience", Run("click btnMenu", "click btnRetryNew"));
     Run("click btnMenu", "click btnHome");
     Assert.Equal(GAME_SCREEN.ChonManChoiScreen, Screen);
     Assert.Null(InGameController.Instance.CurrentMap);
     Assert.False(Active("ChauCay"));
-  }
-
-  static GameObject[] FindAll(string name)
-  {
-    return UnityEngine.Object.FindObjectsOfType<Component>().Select(c => c.gameObject).Distinct().Where(g => g.name == name).ToArray();
   }
 
   [Fact]
