@@ -53,13 +53,15 @@ public class AdmobManager : MonoBehaviour
     public void RequestBanner()
     {
         string adUnitId = "YOUR_BANNER_AD_UNIT_ID";
+        if (bannerView != null)
+            bannerView.Destroy();
         // Create a smart banner at the top of the screen.
         bannerView = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Top);
 
         // Register for ad events.
         bannerView.OnAdLoaded += this.HandleAdLoaded;
         bannerView.OnAdFailedToLoad += this.HandleAdFailedToLoad;
-        bannerView.OnAdLoaded += this.HandleAdOpened;
+        bannerView.OnAdOpening += this.HandleAdOpened;
         bannerView.OnAdClosed += this.HandleAdClosed;
         bannerView.OnAdLeavingApplication += this.HandleAdLeftApplication;
 
@@ -72,6 +74,8 @@ public class AdmobManager : MonoBehaviour
     public void RequestInterstitial()
     {
         string adUnitId = "YOUR_INTERSTITIAL_AD_UNIT_ID";
+        if (interstitial != null)
+            interstitial.Destroy();
 
         // Create an interstitial.
         interstitial = new InterstitialAd(adUnitId);

@@ -35,7 +35,7 @@ public class BackgroundMusicManager : MonoBehaviour {
         if (IsFading)
         {
             FadeTime += Time.deltaTime;
-            if (FadeTime < 0)
+            if (FadeTime - Time.deltaTime < 0)
             {
                 AudioSource.volume = Mathf.Lerp(NGUITools.soundVolume, 0, (FADE_TIME + FadeTime) / FADE_TIME);
                 if (AudioSource.volume <= 0)

@@ -72,6 +72,7 @@ public class ChonManChoiScreen : ScreenBase
     float posX = ScrollView.transform.localPosition.x;
     posX -= 300;
     int index = (int)posX / -600;
+    index = Mathf.Clamp(index, 0, ListGroupLevelItems.Count - 1);
     if(GameManager.Instance.SelectedGroupLevel != index)
     {
      SetGroup(index);

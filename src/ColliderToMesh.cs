@@ -28,7 +28,7 @@ public class ColliderToMesh : MonoBehaviour
     {
         int totalPointCount = 0;
         PolygonCollider2D polyCollider = gameObject.GetComponent<PolygonCollider2D>();
-        totalPointCount = polyCollider.GetTotalPointCount();
+        totalPointCount = polyCollider.points.Length;
         MeshFilter mf = GetComponent<MeshFilter>();
         Mesh mesh = new Mesh();
 

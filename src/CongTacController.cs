@@ -53,7 +53,7 @@ public class CongTacController : MonoBehaviour {
     }
 
     /// <summary>
-    /// A stored name contained in the new name, for example "Beam" inside "Beam(Clone)", is dropped
+    /// A stored name contained in a longer new name, for example "Beam" inside "Beam(Clone)", is dropped
     /// so the new entry replaces it. Only the last match is removed.
     /// </summary>
     void ProcessParentObject(string new_name)
@@ -61,7 +61,7 @@ public class CongTacController : MonoBehaviour {
         int removed_index = -1;
         foreach (string name in ListObjectNames)
         {
-            if (new_name.Contains(name))
+            if (new_name != name && new_name.Contains(name))
             {
                 removed_index = ListObjectNames.IndexOf(name);
             }

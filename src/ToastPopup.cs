@@ -25,7 +25,8 @@ public class ToastPopup : MonoBehaviour {
       Instance = obj.GetComponent<ToastPopup>();
     }
     Instance.gameObject.SetActive(true);
-    GameManager.Instance.StartCoroutine(Instance.CoShow(message));
+    Instance.StopAllCoroutines();
+    Instance.StartCoroutine(Instance.CoShow(message));
   }
 
   private IEnumerator CoShow(string message)

@@ -118,6 +118,9 @@ public class GameTests
     Assert.False(Active("btnNext"));
     Run("click btnPrev", "wait 1");
     Assert.Equal("Chapter 4", Text("lblTitle"));
+    Program.Find("ScrollView").transform.localPosition = new Vector3(-2750, 0, 0);
+    Run("wait 0.1");
+    Assert.Equal("Chapter 5", Text("lblTitle"));
 
     Run("click btnBack");
     Assert.Equal(GAME_SCREEN.StartScreen, Screen);
@@ -224,6 +227,12 @@ public class GameTests
     Run("enter Refract DestroyReflect", "enter Reflect DestroyReflect");
     Assert.True(Active("Refract"));
     Assert.False(Active("Reflect"));
+
+    GameObject twin = new GameObject("Refract") { layer = LayerMask.NameToLayer("Refract") };
+    twin.AddComponent<Collider2D>();
+    PlayerLoop.Trigger(twin, Program.Find("CongTac"), true);
+    Run("enter Refract CongTac", "exit Refract CongTac", "wait 0.5");
+    Assert.Equal(0.5f, cua.transform.localScale.x, 3);
   }
 
   [Fact]
@@ -447,6 +456,7 @@ public class GameTests
     Assert.InRange(music.volume, 0.4f, 0.6f);
     Run("wait 1.1");
     Assert.InRange(music.volume, 0f, 0.1f);
+    Assert.NotEqual(0f, music.time);
     Run("wait 2");
     Assert.Equal(1f, music.volume);
     SoundManager.Instance.IsPlayBackgroundMusic = false;

@@ -51,6 +51,7 @@ namespace GoogleMobileAds.Api
     public bool IsLoaded() { return loaded; }
     public void Show() { Debug.Log(GetType().Name + " shown"); }
     public void Hide() { Debug.Log(GetType().Name + " hidden"); }
+    public void Destroy() { loaded = false; }
   }
 
   public class BannerView : Ad

@@ -41,6 +41,7 @@ namespace UnityEngine
   public static class Mathf
   {
     public static float Lerp(float a, float b, float t) { return a + (b - a) * Math.Clamp(t, 0f, 1f); }
+    public static int Clamp(int value, int min, int max) { return Math.Clamp(value, min, max); }
   }
 
   public static class Random
@@ -142,7 +143,6 @@ namespace UnityEngine
   public class PolygonCollider2D : Collider2D
   {
     public Vector2[] points { get; set; } = new Vector2[0];
-    public int GetTotalPointCount() { return points.Length; }
   }
 
   public class Collision2D { public GameObject gameObject { get; set; } }
