@@ -18,7 +18,7 @@ public class BackgroundManager : MonoBehaviour
     };
 
     int BackgroundIndex { get; set; }
-    ParticleSystem EvironmentParticle { get; set; }
+    ParticleSystem EnvironmentParticle { get; set; }
 
     // Use this for initialization
     void Awake () {
@@ -41,8 +41,8 @@ public class BackgroundManager : MonoBehaviour
             Background.transform.parent =  transform;
             Background.transform.localScale = new Vector3(1.26f, 1.26f, 1f);
 
-            if (EvironmentParticle != null)
-                Destroy(EvironmentParticle.gameObject);
+            if (EnvironmentParticle != null)
+                Destroy(EnvironmentParticle.gameObject);
 
             // The effect name is index+1 after a fixed "0", so index 0 loads EFF_Background_01 and
             // index 9 loads EFF_Background_010.
@@ -52,7 +52,7 @@ public class BackgroundManager : MonoBehaviour
             particle.transform.parent = InGameController.Instance.Camera.transform;
             particle.transform.localScale = Vector3.one;
             particle.transform.localPosition = new Vector3(0, 0);
-            EvironmentParticle = particle.GetComponent<ParticleSystem>();
+            EnvironmentParticle = particle.GetComponent<ParticleSystem>();
         }
         // Runs on every call, even for an unchanged index. It shifts the background to a random x
         // between -650 and 650.

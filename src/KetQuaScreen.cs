@@ -66,9 +66,9 @@ public class KetQuaScreen : ScreenBase
       GoogleServiceManager.Instance.IncrementAchievement(AchievementCode.Perfectionist, GameManager.Instance.StarCount * 100 / GameManager.Instance.TotalStar);
     }
 
-    bool isLastLevelInChapter = GameManager.Instance.SelectedGroupLevel == (ConfigManager.Instance.ListGroupLevels.Count -1) && 
+    bool isLastLevelOfGame = GameManager.Instance.SelectedGroupLevel == (ConfigManager.Instance.ListGroupLevels.Count -1) && 
     GameManager.Instance.SelectedLevel == (ConfigManager.Instance.ListGroupLevels[GameManager.Instance.SelectedGroupLevel].ListLevels.Count - 1);
-    btnNext.gameObject.SetActive(!isLastLevelInChapter);
+    btnNext.gameObject.SetActive(!isLastLevelOfGame);
 
     StartCoroutine(CoPlayStar());
     StartCoroutine(CoPlayScore(InGameController.Instance.Score));
