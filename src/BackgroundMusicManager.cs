@@ -27,7 +27,7 @@ public class BackgroundMusicManager : MonoBehaviour {
 			FadeTime = 0;
 			// When music is off, the volume drops at once with no fade.
 			AudioSource.volume = 0;
-		};
+		}
 	}
 
     void Update()

@@ -26,9 +26,8 @@ public class ColliderToMesh : MonoBehaviour
 
     void DrawMesh()
     {
-        int totalPointCount = 0;
         PolygonCollider2D polyCollider = gameObject.GetComponent<PolygonCollider2D>();
-        totalPointCount = polyCollider.points.Length;
+        int totalPointCount = polyCollider.points.Length;
         MeshFilter mf = GetComponent<MeshFilter>();
         Mesh mesh = new Mesh();
 
